@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace ShowStopper;
+
+public partial class App : Application
+{
+}
